@@ -11,7 +11,7 @@ public class languageTest : MonoBehaviour {
         // Refreshes the label from LocKey only on a key press, not every frame.
         if(Input.anyKeyDown)
         {
-            LocTex.text = Localize.GetLocalizedString(LocKey);
+            LocTex.text = GateDefence.Managers.LocalizeManager.instance.GetLocalizedString(LocKey);
         }
     }
 }

@@ -20,9 +20,8 @@ namespace GateDefence
 
         void Update()
         {
-            // Translate works in local space by default, so a rotated bird applies transform.right
-            // relative to its own axes.
-            mTransform.Translate(mTransform.right * speed * Time.deltaTime);
+            // Translate works in local space, so the bird flies the way it faces.
+            mTransform.Translate(Vector3.right * speed * Time.deltaTime);
 
             // Outside x -23 to 65 the bird goes back to the pool instead of being destroyed.
             if(mTransform.position.x < -23 || mTransform.position.x > 65)

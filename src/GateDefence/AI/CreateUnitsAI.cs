@@ -27,13 +27,15 @@ namespace GateDefence.AI
             byte randomUnit = (byte)Random.Range(0, maxCounr);
 
             if (curUnit == null)
+            {
+                id = randomUnit;
                 curUnit = player.Units.Units[randomUnit];
+            }
 
             // Scores 1 only when the held unit is affordable and the count is below maxUnitCount;
             // a maxUnitCount of 0 never scores.
             if (curUnit.Value.Price <= player.Money && curCount < maxUnitCount)
             {
-                id = randomUnit;
                 return 1f;
             }
 

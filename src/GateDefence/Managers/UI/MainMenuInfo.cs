@@ -117,9 +117,9 @@ namespace GateDefence.Managers.UI
             Application.targetFrameRate = 40;  // Уменьшаю лимит фпс, потому что 60 меня не устраивало - бесило
             LocalizeManager.instance.SetCurrentLanguage(Application.systemLanguage); // Выбираю локализованный язик под стать ОС устройства
 
-            UnlockAchievements(); // Разблокирую новые достижения, удовлетворяющие критериям
-
             Load();      
+
+            UnlockAchievements(); // Разблокирую новые достижения, удовлетворяющие критериям
             
             InvokeRepeating("UpdateInfo", 0, 1); // Обновление основной инфы о игроке
 
@@ -197,9 +197,9 @@ namespace GateDefence.Managers.UI
             }
             else
             {
-                playerName.text = playerInfo.PlayerName; ;
                 playerIcon.enabled = false;
             }
+            playerName.text = playerInfo.PlayerName;
             
         }
 

@@ -1,0 +1,9 @@
+namespace GateDefence
+{
+    public enum Difficult
+    {
+        EASY,
+        MEDIUM,
+        HARD
+    }
+}

@@ -1,0 +1,8 @@
+namespace GateDefence.Managers
+{
+    public enum GameState
+    {
+        inGame, // Идёт бой
+        gameOver // Бой окончен
+    }
+}
