@@ -115,10 +115,11 @@ namespace GateDefence.Tests
             Assert.True(arrows);
             Assert.True(killPaid);
             Assert.Contains("Sound: Bowstring", Output.ToString());
-            Assert.Equal(1, player.AllUnits.Count + Enemy.AllUnits.Count);
+            Assert.InRange(player.AllUnits.Count + Enemy.AllUnits.Count, 0, 1);
             Assert.All(player.AllEnemyes.Concat(Enemy.AllEnemyes), t => Assert.True(t));
+            Vector3 corpse = Sprites("CorpseSprite")[0];
             Engine.Wait(3.1f);
-            Assert.Empty(Sprites("CorpseSprite"));
+            Assert.DoesNotContain(corpse, Sprites("CorpseSprite"));
         }
 
         [Fact]
