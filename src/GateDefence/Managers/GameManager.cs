@@ -50,9 +50,6 @@ namespace GateDefence.Managers
         // Убирает погибшего юнита из списков обеих сторон
         public void RemoveUnit(Transform unit, PlayerManager owner)
         {
-            if (!owner)
-                return;
-
             owner.AllUnits.Remove(unit);
             FindPlayer(!owner.IsPlayer).AllEnemyes.Remove(unit);
         }
