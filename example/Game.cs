@@ -47,10 +47,8 @@ namespace GateDefence.Example
             GameObject archer = ArcherPrefab("Archer", arrow, corpse, 6f);
             GameObject crossbowman = ArcherPrefab("Crossbowman", arrow, corpse, 8f);
 
-            playerUnits = ScriptableObject.CreateInstance<UnitsDataBase>();
-            playerUnits.Set("units", new[] { Production(archer, 50, 100, 10, 2, 4), Production(crossbowman, 80, 150, 14, 3, 6) });
-            enemyUnits = ScriptableObject.CreateInstance<UnitsDataBase>();
-            enemyUnits.Set("units", new[] { Production(archer, 50, 100, 10, 2, 4), Production(crossbowman, 80, 150, 14, 3, 6) });
+            playerUnits = UnitsAsset(archer, crossbowman);
+            enemyUnits = UnitsAsset(archer, crossbowman);
 
             bird = Prefab("Bird");
             bird.AddComponent<BirdController>();
@@ -82,6 +80,13 @@ namespace GateDefence.Example
             unit.AddComponent<Archer>().Set("arrow", arrow).Set("arrowInstancePoint", point).Set("anim", anim)
                 .Set("deadPrefab", corpse).Set("attackRadius", attackRadius).Set("searchRadius", attackRadius + 4);
             return unit;
+        }
+
+        // Each side has its own asset, so the player's upgrades don't reach the enemy.
+        static UnitsDataBase UnitsAsset(GameObject archer, GameObject crossbowman)
+        {
+            return ScriptableObject.CreateInstance<UnitsDataBase>()
+                .Set("units", new[] { Production(archer, 50, 100, 10, 2, 4), Production(crossbowman, 80, 150, 14, 3, 6) });
         }
 
         static Production Production(GameObject product, int price, int priceForUpgrade, int hp, int minDamage, int maxDamage)
