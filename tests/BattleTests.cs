@@ -123,6 +123,28 @@ namespace GateDefence.Tests
         }
 
         [Fact]
+        public void ArcherWhoseTargetDiesWalksUpToTheNextOneBeyondItsReach()
+        {
+            PlayerManager player = StartBattle(1);
+            Enemy.GetComponent<AIController>().enabled = false;
+            Engine.Click("BuyArcher");
+            Enemy.T_CreateUnit(0);
+            Enemy.T_CreateUnit(0);
+            Engine.Frame();
+            Unit.Unit archer = player.AllUnits.Single().GetComponent<Unit.Unit>();
+            Enemy.AllUnits[0].position = archer.transform.position + Vector3.right * 3;
+            Enemy.AllUnits[1].position = archer.transform.position + Vector3.right * 9;
+            Engine.Frame();
+            Assert.Equal(Unit.Unit.UnitState.ATTACK, archer.Get_State());
+
+            Enemy.AllUnits[0].GetComponent<Unit.Unit>().TakeDamage(1000);
+            Engine.Frame();
+            Engine.Frame();
+            Assert.Equal(Enemy.AllUnits[0], archer.CurrentTarget);
+            Assert.NotEqual(Unit.Unit.UnitState.ATTACK, archer.Get_State());
+        }
+
+        [Fact]
         public void FallenGateEndsBattleWithRewardOrDefeat()
         {
             StartBattle(1);

@@ -16,6 +16,7 @@ namespace GateDefence
         private void Awake()
         {
             cam = Camera.main.transform;
+            previousCamPos = cam.position;
         }
 
         private void Update()

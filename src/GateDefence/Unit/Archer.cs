@@ -88,7 +88,8 @@ namespace GateDefence.Unit
                         break;
                     // Состояние атаки 
                     case UnitState.ATTACK:
-                        if (CurrentTarget == null) // Если таргета нет, переходим в неактивное состояние
+                        // Если таргета нет или он дальше радиуса атаки, переходим в неактивное состояние
+                        if (CurrentTarget == null || Utils.IsRangeHigh(CachedTransforn.position, CurrentTarget.position, AttackRadius))
                         {
                             Set_State(UnitState.IDLE);
                         }

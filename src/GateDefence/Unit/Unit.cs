@@ -129,7 +129,7 @@ namespace GateDefence.Unit
         // Урон юнита, который рандомно генерируется между минимальным и максимальным
         public int Damage
         {
-            get { return UnityEngine.Random.Range(minDamage, maxDamage); }
+            get { return UnityEngine.Random.Range(minDamage, maxDamage + 1); }
         }
 
         // Индекс юнита в массиве AllUnits менджера, которому он принадлежит

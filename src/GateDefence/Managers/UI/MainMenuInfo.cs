@@ -158,7 +158,7 @@ namespace GateDefence.Managers.UI
                 if (PlayerPrefs.GetInt("Deffeat") == 10)
                     GPSInstance.UnlockAchievement("ACHIEVEMENT_ID_PLACEHOLDER_3");
 
-                if(playerInfo.Money == 15000)
+                if(playerInfo.Money >= 15000)
                     GPSInstance.UnlockAchievement("ACHIEVEMENT_ID_PLACEHOLDER_4");
 
                 if(PlayerPrefs.GetInt(LevelManager.instance.Levels[0].LevelName) >= 50)
