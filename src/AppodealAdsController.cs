@@ -124,8 +124,7 @@ public class AppodealAdsController : MonoBehaviour,INonSkippableVideoAdListener
     {
         if (finished && MainMenuInfo.instance)
         {
-            PlayerData data = MainMenuInfo.instance.PlayerInfo;
-            data.Money += reward;
+            MainMenuInfo.instance.PlayerInfo.Money += reward;
             MainMenuInfo.instance.SaveData();
             MainMenuInfo.instance.UpdateInfo();
             unlockRewadAchievement++;
@@ -134,8 +133,7 @@ public class AppodealAdsController : MonoBehaviour,INonSkippableVideoAdListener
         }
         else if (GateDefence.Managers.GameManager.instance != null)
         {
-            GateDefence.Managers.PlayerManager manager = GateDefence.Managers.GameManager.instance.FindPlayer(true);
-            manager.Money += 300;
+            GateDefence.Managers.GameManager.instance.FindPlayer(true).Money += 300;
 
             unlockRewadAchievement++;
             PlayerPrefs.SetInt("UnlockRewardAchievement", unlockRewadAchievement);

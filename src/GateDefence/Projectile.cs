@@ -68,8 +68,7 @@ namespace GateDefence
                         Unit.Unit unit = target.GetComponent<Unit.Unit>();
                         if (unit)
                         {
-                            var manager = CurManager;
-                            manager.Money += unit.PriceForKiling;
+                            CurManager.Money += unit.PriceForKiling;
                             if (CurManager.IsPlayer)
                             {
                                 UIManager.instance.UpdateInfo();

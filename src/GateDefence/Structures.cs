@@ -48,8 +48,7 @@ namespace GateDefence
             {
                 if(money >= priceForUpgrade)
                 {
-                    var data = MainMenuInfo.instance.PlayerInfo;
-                    data.Money -= PriceForUpgrade;
+                    MainMenuInfo.instance.PlayerInfo.Money -= PriceForUpgrade;
                     ++level;
                     MainMenuInfo.instance.UpdateInfo();
                     MainMenuInfo.instance.UpdateCharacteristicsText();
