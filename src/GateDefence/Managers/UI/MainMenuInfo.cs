@@ -65,7 +65,7 @@ namespace GateDefence.Managers.UI
             SaveData(); // Сэйв данных при закрытии
             GPSInstance.AddScoreToLeaderboard(
                 "LEADERBOARD_ID_PLACEHOLDER", 
-                (int)PlayerInfo.Money);
+                PlayerInfo.Money);
         }
 
         private void OnApplicationPause(bool pause)
@@ -75,7 +75,7 @@ namespace GateDefence.Managers.UI
                 SaveData(); // Сэйв данных при сворачивании
                 GPSInstance.AddScoreToLeaderboard(
                 "LEADERBOARD_ID_PLACEHOLDER", 
-                (int)PlayerInfo.Money);
+                PlayerInfo.Money);
             }
         }
 
