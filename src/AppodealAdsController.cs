@@ -7,8 +7,8 @@ using GateDefence.Managers.UI;
 
 public class AppodealAdsController : MonoBehaviour,INonSkippableVideoAdListener
 {
-    public static AppodealAdsController instacne;
-    private int unlockRewadAchievement;
+    public static AppodealAdsController instance;
+    private int unlockRewardAchievement;
 
     const string APP_KEY_ID = "YOUR_APPODEAL_APP_KEY";
 
@@ -24,10 +24,10 @@ public class AppodealAdsController : MonoBehaviour,INonSkippableVideoAdListener
     /// </summary>
     private void Awake()
     {
-        if (!instacne)
+        if (!instance)
         {
-            unlockRewadAchievement = PlayerPrefs.GetInt("UnlockRewardAchievement",0);
-            instacne = this;
+            unlockRewardAchievement = PlayerPrefs.GetInt("UnlockRewardAchievement",0);
+            instance = this;
             Appodeal.disableLocationPermissionCheck();
             Appodeal.initialize(APP_KEY_ID, Appodeal.INTERSTITIAL | Appodeal.REWARDED_VIDEO);
             Appodeal.setNonSkippableVideoCallbacks(this);
@@ -39,7 +39,7 @@ public class AppodealAdsController : MonoBehaviour,INonSkippableVideoAdListener
         
         if(PlayerPrefs.HasKey("UnlockRewardAchievement"))
         {
-            unlockRewadAchievement = PlayerPrefs.GetInt("UnlockRewardAchievement");
+            unlockRewardAchievement = PlayerPrefs.GetInt("UnlockRewardAchievement");
         }
 
         
@@ -127,16 +127,16 @@ public class AppodealAdsController : MonoBehaviour,INonSkippableVideoAdListener
             MainMenuInfo.instance.PlayerInfo.Money += reward;
             MainMenuInfo.instance.SaveData();
             MainMenuInfo.instance.UpdateInfo();
-            unlockRewadAchievement++;
+            unlockRewardAchievement++;
             // Stored under the same key that Awake reads back.
-            PlayerPrefs.SetInt("UnlockRewardAchievement", unlockRewadAchievement);
+            PlayerPrefs.SetInt("UnlockRewardAchievement", unlockRewardAchievement);
         }
         else if (GateDefence.Managers.GameManager.instance != null)
         {
             GateDefence.Managers.GameManager.instance.FindPlayer(true).Money += 300;
 
-            unlockRewadAchievement++;
-            PlayerPrefs.SetInt("UnlockRewardAchievement", unlockRewadAchievement);
+            unlockRewardAchievement++;
+            PlayerPrefs.SetInt("UnlockRewardAchievement", unlockRewardAchievement);
         }
     }
 }
