@@ -15,12 +15,12 @@ namespace GateDefence
         [SerializeField]
         Protected_Int money;
 
-        /// <summary>
-        /// Level is a byte, so it holds only 0 to 255.
-        /// </summary>
         [SerializeField]
         int expirience, nextLevelExp;
 
+        /// <summary>
+        /// Level is a byte, so it holds only 0 to 255.
+        /// </summary>
         [SerializeField]
         byte level;
 
