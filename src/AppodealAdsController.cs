@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using AppodealAds.Unity.Api;
 using AppodealAds.Unity.Common;
-using GateDefence;
 using GateDefence.Managers.UI;
 
 public class AppodealAdsController : MonoBehaviour,INonSkippableVideoAdListener
